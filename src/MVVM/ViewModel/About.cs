@@ -1,0 +1,8 @@
+using Wpf.Core;
+
+namespace Wpf.MVVM.ViewModel
+{
+    internal class About : ObservableObject
+    {
+    }
+}
