@@ -117,7 +117,7 @@ namespace Wpf
             }
         }
 
-        private static LicensingLibrary CreateLicensingLibrary()
+        internal static LicensingLibrary CreateLicensingLibrary()
         {
             Version v = Assembly.GetExecutingAssembly().GetName().Version;
 

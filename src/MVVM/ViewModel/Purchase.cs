@@ -136,10 +136,14 @@ namespace Wpf.MVVM.ViewModel
 
 			#endregion
 
+			/// <summary>
+			/// Activates Email and Serial through the licensing library: "" when it succeeds,
+			/// else the library's reason.
+			/// </summary>
 			public string ProcessActivate()
 			{
-				var x = string.Empty;
-				return x;
+				var library = LicenseManager.CreateLicensingLibrary();
+				return library.Register(Email, Serial) ? string.Empty : library.AdditionalInfo;
 			}
 		}
 
