@@ -1,11 +1,14 @@
 using LorsaRix_Common_WPF;
 using MahApps.Metro.Controls;
+using MahApps.Metro.SimpleChildWindow;
 using Microsoft.Win32;
 using System.Globalization;
 using System.Threading;
 using System.Windows;
 using System.Windows.Controls;
 using Wpf.Commands;
+using Wpf.MVVM.View.Dialog;
+using Wpf.MVVM.ViewModel;
 using Wpf.Properties;
 
 namespace Wpf
@@ -23,6 +26,7 @@ namespace Wpf
             // The license check waits for Loaded because its dialogs take this window as Owner,
             // and WPF rejects an Owner window that has not been shown yet.
             this.Loaded += Window_Loaded;
+            this.Closing += (sender, e) => ((MainViewModel)DataContext).MainWindowClosingCmd.Execute(null);
             BindCommands();
             // Fixes number and date formatting on the UI thread to en-US, whatever the system
             // locale is. Other threads keep their own culture.
@@ -48,6 +52,12 @@ namespace Wpf
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             LicenseManager.CheckLicense(this);
+            ((MainViewModel)DataContext).MainWindowLoadedCmd.Execute(null);
+        }
+
+        private async void OnPurchaseClick(object sender, RoutedEventArgs e)
+        {
+            await this.ShowChildWindowAsync(new Purcharse(), ChildWindowManager.OverlayFillBehavior.FullWindow);
         }
     }
 }
