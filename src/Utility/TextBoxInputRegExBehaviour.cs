@@ -62,7 +62,7 @@ namespace Wpf.Utility
             string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
 
             AssociatedObject.Text = fileNames[0];
-            AssociatedObject.GetBindingExpression(TextBlock.TextProperty).UpdateTarget();
+            AssociatedObject.GetBindingExpression(TextBox.TextProperty).UpdateSource();
             byte[] bytes = System.IO.File.ReadAllBytes(AssociatedObject.Text);
         }
 
