@@ -10,9 +10,14 @@ namespace Wpf.MVVM.View.Dialog
         //==============================================================================
         public Purcharse()
         {
-            // The layout is an empty Grid, so the dialog shows no content of its own beyond what
-            // the ChildWindow supplies.
+            // The XAML sets the DataContext, a Purchase view model, during InitializeComponent.
             InitializeComponent();
+        }
+
+        //==============================================================================
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            ((Wpf.MVVM.ViewModel.Purchase)DataContext).FrmPurchaseLoadedCmd.Execute(null);
         }
     }
 }
