@@ -124,14 +124,14 @@ namespace Wpf.MVVM.ViewModel
 
 			private string _email;
 			private string _serial;
-			private Visibility _showErrEmail;
-			private Visibility _showErrSerial;
-			private Visibility _registerErr;
-			private Visibility _registerSuccess;
+			private Visibility _showErrEmail = Visibility.Collapsed;
+			private Visibility _showErrSerial = Visibility.Collapsed;
+			private Visibility _registerErr = Visibility.Collapsed;
+			private Visibility _registerSuccess = Visibility.Collapsed;
 			private string _msgErrEmail;
-			private Visibility _showBtnReg;
-			private Visibility _showProgReg;
-			private Visibility _regFail;
+			private Visibility _showBtnReg = Visibility.Visible;
+			private Visibility _showProgReg = Visibility.Collapsed;
+			private Visibility _regFail = Visibility.Collapsed;
 			private string _msgFailed;
 
 			#endregion
