@@ -257,11 +257,16 @@ namespace Wpf.Utility
                 // write elements preceding target element
                 List<XmlAttribute> att_tmp = new List<XmlAttribute>();
                 string currentElementName = String.Empty;
+                // the elements open in the output, reopened in each new file
+                List<string> openElements = new List<string>();
+                // ReadInnerXml already leaves the reader on the next node
+                bool onNextNode = false;
 
                 if (inXmlReader.NodeType == XmlNodeType.Element)
                 {
                     currentElementName = inXmlReader.Name;
                     w.WriteStartElement(currentElementName);
+                    openElements.Add(currentElementName);
                     if (inXmlReader.HasAttributes)
                     {
                         for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
@@ -274,8 +279,9 @@ namespace Wpf.Utility
                     }
                 }
 
-                while (inXmlReader.Read())
+                while (onNextNode || inXmlReader.Read())
                 {
+                    onNextNode = false;
                     if (string.IsNullOrEmpty(currentElementName))
                     {
                         if (inXmlReader.NodeType == XmlNodeType.Element)
@@ -323,6 +329,7 @@ namespace Wpf.Utility
                         }
 
                         element.InnerXml = inXmlReader.ReadInnerXml();
+                        onNextNode = true;
                         att_tmp.Clear();
                         element.WriteTo(w);
                         elCount++;
@@ -343,6 +350,11 @@ namespace Wpf.Utility
 
                                     inXmlReader.MoveToElement();
                                 }
+                                // an empty element has no end tag node
+                                if (inXmlReader.IsEmptyElement)
+                                    w.WriteEndElement();
+                                else
+                                    openElements.Add(inXmlReader.Name);
                                 break;
 
                             case XmlNodeType.Text:
@@ -371,6 +383,7 @@ namespace Wpf.Utility
 
                             case XmlNodeType.EndElement:
                                 w.WriteEndElement();
+                                openElements.RemoveAt(openElements.Count - 1);
                                 break;
 
                         }
@@ -386,7 +399,8 @@ namespace Wpf.Utility
                         w = null;
                         elCount = 0; fileIdx++;
                         w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                        w.WriteStartElement(currentElementName);
+                        foreach (string openElement in openElements)
+                            w.WriteStartElement(openElement);
                     }
 
                     inXmlReader.MoveToElement();
@@ -437,11 +451,16 @@ namespace Wpf.Utility
 
                     List<XmlAttribute> att_tmp = new List<XmlAttribute>();
                     string currentElementName = String.Empty;
+                    // the elements open in the output, reopened in each new file
+                    List<string> openElements = new List<string>();
+                    // ReadInnerXml already leaves the reader on the next node
+                    bool onNextNode = false;
 
                     if (reader.NodeType == XmlNodeType.Element)
                     {
                         currentElementName = reader.Name;
                         w.WriteStartElement(currentElementName);
+                        openElements.Add(currentElementName);
                         if (reader.HasAttributes)
                         {
                             for (int attIdx = 0; attIdx < reader.AttributeCount; attIdx++)
@@ -454,8 +473,9 @@ namespace Wpf.Utility
                         }
                     }
 
-                    while (reader.Read())
+                    while (onNextNode || reader.Read())
                     {
+                        onNextNode = false;
                         if (string.IsNullOrEmpty(currentElementName))
                         {
                             if (reader.NodeType == XmlNodeType.Element)
@@ -503,6 +523,7 @@ namespace Wpf.Utility
                             }
 
                             element.InnerXml = reader.ReadInnerXml();
+                            onNextNode = true;
                             att_tmp.Clear();
                             element.WriteTo(w);
                             elCount++;
@@ -523,6 +544,11 @@ namespace Wpf.Utility
 
                                         reader.MoveToElement();
                                     }
+                                    // an empty element has no end tag node
+                                    if (reader.IsEmptyElement)
+                                        w.WriteEndElement();
+                                    else
+                                        openElements.Add(reader.Name);
                                     break;
 
                                 case XmlNodeType.Text:
@@ -551,6 +577,7 @@ namespace Wpf.Utility
 
                                 case XmlNodeType.EndElement:
                                     w.WriteEndElement();
+                                    openElements.RemoveAt(openElements.Count - 1);
                                     break;
                             }
                         }
@@ -564,7 +591,8 @@ namespace Wpf.Utility
 
                             elCount = 0; fileIdx++;
                             w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                            w.WriteStartElement(currentElementName);
+                            foreach (string openElement in openElements)
+                                w.WriteStartElement(openElement);
                         }
 
                         reader.MoveToElement();
