@@ -29,10 +29,7 @@ namespace MahApps.Metro.Controls.Dialogs
         public static Task ShowMessageAsync(this MetroWindow window, string title, string message,
             MessageDialogStyle style = MessageDialogStyle.Affirmative, MetroDialogSettings settings = null)
         {
-            if (window == null)
-                MessageBox.Show(message, title);
-            else
-                MessageBox.Show(window, message, title);
+            MessageBox.Show(window, message, title);
             return Task.CompletedTask;
         }
     }
