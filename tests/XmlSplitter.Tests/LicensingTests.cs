@@ -26,14 +26,20 @@ namespace XmlSplitter.Tests
         }
 
         [Fact]
-        public void TrialEndsAfterTrialDays()
+        public void TrialEndsAfterTrialDaysAndAKeyTheServerRefusesIsNoLicence()
         {
             string licenseFile = Path.GetTempFileName();
-            File.WriteAllText(licenseFile, "FirstUse=" + DateTime.Today.AddDays(-int.Parse(Resources.TrialDays)).ToString("yyyy-MM-dd"));
+            File.WriteAllLines(licenseFile, new[]
+            {
+                "FirstUse=" + DateTime.Today.AddDays(-int.Parse(Resources.TrialDays)).ToString("yyyy-MM-dd"),
+                "Email=user@example.com",
+                "Key=ABCDE-FGHIJ-KLMNO-PQRST-UVWXY"
+            });
             var library = CreateLibrary(licenseFile);
 
             Assert.False(library.CheckLicense());
             Assert.False(library.LicensedUser);
+            Assert.Null(library.License);
         }
 
         [Fact]
