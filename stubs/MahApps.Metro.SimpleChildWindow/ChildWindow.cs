@@ -22,7 +22,6 @@ namespace MahApps.Metro.SimpleChildWindow
     {
         public enum OverlayFillBehavior
         {
-            WindowContent,
             FullWindow
         }
 

@@ -12,7 +12,6 @@ namespace MahApps.Metro.Controls.Dialogs
 
     public enum MetroDialogColorScheme
     {
-        Theme,
         Accented
     }
 
