@@ -296,6 +296,8 @@ namespace Wpf
 
             } else if(!isValid) {
 
+                // the split reads the name from n, also when it was found here
+                arguments["n"] = ElmName;
                 // Split base on element or files
                 var slowTask = Task<string>.Factory.StartNew(() => arguments["m"].ToString() == "1" ? CommonFuncs.SplitBaseOnElement(arguments["i"].ToString(), arguments["o"].ToString(), arguments, EncodingList)
                             : CommonFuncs.SplitBaseOnFiles(arguments["i"], arguments["o"], arguments, EncodingList));
