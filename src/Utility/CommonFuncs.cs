@@ -282,6 +282,15 @@ namespace Wpf.Utility
                 while (onNextNode || inXmlReader.Read())
                 {
                     onNextNode = false;
+                    // the next file is created once there is more to write into it than end tags
+                    if (w == null && inXmlReader.NodeType != XmlNodeType.EndElement
+                        && inXmlReader.NodeType != XmlNodeType.Whitespace && inXmlReader.NodeType != XmlNodeType.SignificantWhitespace)
+                    {
+                        fileIdx++;
+                        w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
+                        foreach (string openElement in openElements)
+                            w.WriteStartElement(openElement);
+                    }
                     if (string.IsNullOrEmpty(currentElementName))
                     {
                         if (inXmlReader.NodeType == XmlNodeType.Element)
@@ -382,7 +391,7 @@ namespace Wpf.Utility
                                 break;
 
                             case XmlNodeType.EndElement:
-                                w.WriteEndElement();
+                                w?.WriteEndElement();
                                 openElements.RemoveAt(openElements.Count - 1);
                                 break;
 
@@ -390,27 +399,24 @@ namespace Wpf.Utility
 
                     }
 
-                    //create new output file
+                    //close the output file
                     if (elCount == idx)
                     {
 
                         w.Flush();
                         w.Close();
                         w = null;
-                        elCount = 0; fileIdx++;
-                        w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                        foreach (string openElement in openElements)
-                            w.WriteStartElement(openElement);
+                        elCount = 0;
                     }
 
                     inXmlReader.MoveToElement();
                 }
 
-                w.Flush();
-                w.Close();
+                w?.Flush();
+                w?.Close();
                 inXmlReader.Close();
 
-                _out = String.Format("Succ_{0} files created !", CountFilesOut);
+                _out = String.Format("Succ_{0} files created !", fileIdx);
             }
 
 
@@ -476,6 +482,15 @@ namespace Wpf.Utility
                     while (onNextNode || reader.Read())
                     {
                         onNextNode = false;
+                        // the next file is created once there is more to write into it than end tags
+                        if (w == null && reader.NodeType != XmlNodeType.EndElement
+                            && reader.NodeType != XmlNodeType.Whitespace && reader.NodeType != XmlNodeType.SignificantWhitespace)
+                        {
+                            fileIdx++;
+                            w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
+                            foreach (string openElement in openElements)
+                                w.WriteStartElement(openElement);
+                        }
                         if (string.IsNullOrEmpty(currentElementName))
                         {
                             if (reader.NodeType == XmlNodeType.Element)
@@ -576,30 +591,27 @@ namespace Wpf.Utility
                                     break;
 
                                 case XmlNodeType.EndElement:
-                                    w.WriteEndElement();
+                                    w?.WriteEndElement();
                                     openElements.RemoveAt(openElements.Count - 1);
                                     break;
                             }
                         }
 
-                        //create new file 
+                        //close the file 
                         if (elCount == CountElementForFile)
                         {
                             w.Flush();
                             w.Close();
                             w = null;
 
-                            elCount = 0; fileIdx++;
-                            w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                            foreach (string openElement in openElements)
-                                w.WriteStartElement(openElement);
+                            elCount = 0;
                         }
 
                         reader.MoveToElement();
                     }
 
-                    w.Flush();
-                    w.Close();
+                    w?.Flush();
+                    w?.Close();
                     _out = String.Format("Succ_{0} files created !", fileIdx);
                 }
                 catch (Exception x)
