@@ -283,14 +283,8 @@ namespace Wpf.Utility
                 {
                     onNextNode = false;
                     // the next file is created once there is more to write into it than end tags
-                    if (w == null && inXmlReader.NodeType != XmlNodeType.EndElement
-                        && inXmlReader.NodeType != XmlNodeType.Whitespace && inXmlReader.NodeType != XmlNodeType.SignificantWhitespace)
-                    {
-                        fileIdx++;
-                        w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                        foreach (string openElement in openElements)
-                            w.WriteStartElement(openElement);
-                    }
+                    if (w == null && WritesContent(inXmlReader))
+                        w = CreateOutputFile(outTextPath, ++fileIdx, xws, openElements);
                     if (string.IsNullOrEmpty(currentElementName))
                     {
                         if (inXmlReader.NodeType == XmlNodeType.Element)
@@ -483,14 +477,8 @@ namespace Wpf.Utility
                     {
                         onNextNode = false;
                         // the next file is created once there is more to write into it than end tags
-                        if (w == null && reader.NodeType != XmlNodeType.EndElement
-                            && reader.NodeType != XmlNodeType.Whitespace && reader.NodeType != XmlNodeType.SignificantWhitespace)
-                        {
-                            fileIdx++;
-                            w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
-                            foreach (string openElement in openElements)
-                                w.WriteStartElement(openElement);
-                        }
+                        if (w == null && WritesContent(reader))
+                            w = CreateOutputFile(outTextPath, ++fileIdx, xws, openElements);
                         if (string.IsNullOrEmpty(currentElementName))
                         {
                             if (reader.NodeType == XmlNodeType.Element)
@@ -622,6 +610,26 @@ namespace Wpf.Utility
             }
 
             return _out;
+        }
+
+        /// <summary>
+        /// True when the node writes more to an output file than an end tag or whitespace.
+        /// </summary>
+        private static bool WritesContent(XmlReader reader)
+        {
+            return reader.NodeType != XmlNodeType.EndElement
+                && reader.NodeType != XmlNodeType.Whitespace && reader.NodeType != XmlNodeType.SignificantWhitespace;
+        }
+
+        /// <summary>
+        /// Creates output file fileIdx and starts in it the elements still open in the input.
+        /// </summary>
+        private static XmlWriter CreateOutputFile(string outTextPath, int fileIdx, XmlWriterSettings xws, List<string> openElements)
+        {
+            XmlWriter w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
+            foreach (string openElement in openElements)
+                w.WriteStartElement(openElement);
+            return w;
         }
     }
 }
