@@ -58,6 +58,9 @@ namespace Wpf.Utility
         private void AssociatedObject_Drop(object sender, DragEventArgs e)
         {
             e.Effects = DragDropEffects.All;
+            // only a dropped file gives a name to take
+            if (!e.Data.GetDataPresent(DataFormats.FileDrop))
+                return;
 
             string[] fileNames = (string[])e.Data.GetData(DataFormats.FileDrop);
 
@@ -93,7 +96,8 @@ namespace Wpf.Utility
         {
             if (e.DataObject.GetDataPresent(DataFormats.Text))
             {
-                if (!ValidateText(Convert.ToString(e.DataObject.GetData(DataFormats.Text))))
+                // the text that the paste leaves in the box is checked, not the pasted part alone
+                if (!ValidateText(TextWithInput(Convert.ToString(e.DataObject.GetData(DataFormats.Text)))))
                 {
                     e.CancelCommand();
                 }
@@ -106,6 +110,13 @@ namespace Wpf.Utility
 
         private void PreviewKeyDownHandler(object sender, KeyEventArgs e)
         {
+            // A space raises no PreviewTextInput, so it is checked here.
+            if (e.Key == Key.Space)
+            {
+                e.Handled = !ValidateText(TextWithInput(" "));
+                return;
+            }
+
             // We only need to handle this special logic if we
             // are displaying an EmptyValue in the textbox.
             if (!String.IsNullOrEmpty(EmptyValue))
@@ -176,6 +187,19 @@ namespace Wpf.Utility
                         : AssociatedObject.Text.Insert(AssociatedObject.CaretIndex, e.Text);
 
             e.Handled = !ValidateText(resultingText);
+        }
+
+        /// <summary>
+        /// The text that the box holds once the input replaces the selection or goes in at the caret.
+        /// </summary>
+        private string TextWithInput(string input)
+        {
+            string remainingText;
+            return AssociatedObject.Text.Length < AssociatedObject.CaretIndex
+                ? AssociatedObject.Text
+                : TreatSelectedText(out remainingText)
+                    ? remainingText.Insert(AssociatedObject.SelectionStart, input)
+                    : AssociatedObject.Text.Insert(AssociatedObject.CaretIndex, input);
         }
 
         private bool TreatSelectedText(out string text)
