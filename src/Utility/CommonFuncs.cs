@@ -252,97 +252,47 @@ namespace Wpf.Utility
                 XmlReader inXmlReader = XmlReader.Create(inputPath);
                 XmlWriter w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
 
-                inXmlReader.MoveToContent();
-
-                // write elements preceding target element
-                List<XmlAttribute> att_tmp = new List<XmlAttribute>();
-                string currentElementName = String.Empty;
-                // the elements open in the output, reopened in each new file
-                List<string> openElements = new List<string>();
-                // ReadInnerXml already leaves the reader on the next node
-                bool onNextNode = false;
-
-                if (inXmlReader.NodeType == XmlNodeType.Element)
+                try
                 {
-                    currentElementName = inXmlReader.Name;
-                    w.WriteStartElement(currentElementName);
-                    openElements.Add(currentElementName);
-                    if (inXmlReader.HasAttributes)
+                    inXmlReader.MoveToContent();
+
+                    // write elements preceding target element
+                    List<XmlAttribute> att_tmp = new List<XmlAttribute>();
+                    string currentElementName = String.Empty;
+                    // the elements open in the output, reopened in each new file
+                    List<string> openElements = new List<string>();
+                    // ReadInnerXml already leaves the reader on the next node
+                    bool onNextNode = false;
+
+                    if (inXmlReader.NodeType == XmlNodeType.Element)
                     {
-                        for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
-                        {
-                            inXmlReader.MoveToAttribute(attIdx);
-                            w.WriteAttributeString(inXmlReader.Name, inXmlReader.Value);
-                        }
-
-                        inXmlReader.MoveToElement();
-                    }
-                }
-
-                while (onNextNode || inXmlReader.Read())
-                {
-                    onNextNode = false;
-                    // the next file is created once there is more to write into it than end tags
-                    if (w == null && WritesContent(inXmlReader))
-                        w = CreateOutputFile(outTextPath, ++fileIdx, xws, openElements);
-                    if (string.IsNullOrEmpty(currentElementName))
-                    {
-                        if (inXmlReader.NodeType == XmlNodeType.Element)
-                        {
-                            currentElementName = inXmlReader.Name;
-                            w.WriteStartElement(currentElementName);
-                            if (inXmlReader.HasAttributes)
-                            {
-                                for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
-                                {
-                                    inXmlReader.MoveToAttribute(attIdx);
-                                    w.WriteAttributeString(inXmlReader.Name, inXmlReader.Value);
-                                }
-
-                                inXmlReader.MoveToElement();
-                            }
-                        }
-                    }
-
-                    //we have selected an element at choosen depth
-                    if (inXmlReader.NodeType == XmlNodeType.Element
-                        && inXmlReader.Depth == elementDeph && inXmlReader.Name == ElementName)
-                    {
-
+                        currentElementName = inXmlReader.Name;
+                        w.WriteStartElement(currentElementName);
+                        openElements.Add(currentElementName);
                         if (inXmlReader.HasAttributes)
                         {
                             for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
                             {
                                 inXmlReader.MoveToAttribute(attIdx);
-
-                                XmlAttribute att = doc.CreateAttribute(inXmlReader.Name);
-                                att.Value = inXmlReader.Value;
-                                att_tmp.Add(att);
+                                w.WriteAttributeString(inXmlReader.Name, inXmlReader.Value);
                             }
 
                             inXmlReader.MoveToElement();
                         }
-
-
-                        XmlNode element = doc.CreateNode(inXmlReader.NodeType, inXmlReader.Name, "");
-
-                        foreach (XmlAttribute att in att_tmp)
-                        {
-                            element.Attributes.Append(att);
-                        }
-
-                        element.InnerXml = inXmlReader.ReadInnerXml();
-                        onNextNode = true;
-                        att_tmp.Clear();
-                        element.WriteTo(w);
-                        elCount++;
                     }
-                    else
+
+                    while (onNextNode || inXmlReader.Read())
                     {
-                        switch (inXmlReader.NodeType)
+                        onNextNode = false;
+                        // the next file is created once there is more to write into it than end tags
+                        if (w == null && WritesContent(inXmlReader))
+                            w = CreateOutputFile(outTextPath, ++fileIdx, xws, openElements);
+                        if (string.IsNullOrEmpty(currentElementName))
                         {
-                            case XmlNodeType.Element:
-                                w.WriteStartElement(inXmlReader.Name);
+                            if (inXmlReader.NodeType == XmlNodeType.Element)
+                            {
+                                currentElementName = inXmlReader.Name;
+                                w.WriteStartElement(currentElementName);
                                 if (inXmlReader.HasAttributes)
                                 {
                                     for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
@@ -353,64 +303,124 @@ namespace Wpf.Utility
 
                                     inXmlReader.MoveToElement();
                                 }
-                                // an empty element has no end tag node
-                                if (inXmlReader.IsEmptyElement)
-                                    w.WriteEndElement();
-                                else
-                                    openElements.Add(inXmlReader.Name);
-                                break;
+                            }
+                        }
 
-                            case XmlNodeType.Text:
-                                w.WriteString(inXmlReader.Value);
-                                break;
+                        //we have selected an element at choosen depth
+                        if (inXmlReader.NodeType == XmlNodeType.Element
+                            && inXmlReader.Depth == elementDeph && inXmlReader.Name == ElementName)
+                        {
 
-                            case XmlNodeType.CDATA:
-                                w.WriteCData(inXmlReader.Value);
-                                break;
+                            if (inXmlReader.HasAttributes)
+                            {
+                                for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
+                                {
+                                    inXmlReader.MoveToAttribute(attIdx);
 
-                            case XmlNodeType.ProcessingInstruction:
-                                w.WriteProcessingInstruction(inXmlReader.Name, inXmlReader.Value);
-                                break;
+                                    XmlAttribute att = doc.CreateAttribute(inXmlReader.Name);
+                                    att.Value = inXmlReader.Value;
+                                    att_tmp.Add(att);
+                                }
 
-                            case XmlNodeType.Comment:
-                                w.WriteComment(inXmlReader.Value);
-                                break;
+                                inXmlReader.MoveToElement();
+                            }
 
-                            case XmlNodeType.DocumentType:
-                                w.WriteString("<!DOCTYPE " + inXmlReader.Name + " [" + inXmlReader.Value + "]");
-                                break;
 
-                            case XmlNodeType.EntityReference:
-                                w.WriteEntityRef(inXmlReader.Name);
-                                break;
+                            XmlNode element = doc.CreateNode(inXmlReader.NodeType, inXmlReader.Name, "");
 
-                            case XmlNodeType.EndElement:
-                                w?.WriteEndElement();
-                                openElements.RemoveAt(openElements.Count - 1);
-                                break;
+                            foreach (XmlAttribute att in att_tmp)
+                            {
+                                element.Attributes.Append(att);
+                            }
+
+                            element.InnerXml = inXmlReader.ReadInnerXml();
+                            onNextNode = true;
+                            att_tmp.Clear();
+                            element.WriteTo(w);
+                            elCount++;
+                        }
+                        else
+                        {
+                            switch (inXmlReader.NodeType)
+                            {
+                                case XmlNodeType.Element:
+                                    w.WriteStartElement(inXmlReader.Name);
+                                    if (inXmlReader.HasAttributes)
+                                    {
+                                        for (int attIdx = 0; attIdx < inXmlReader.AttributeCount; attIdx++)
+                                        {
+                                            inXmlReader.MoveToAttribute(attIdx);
+                                            w.WriteAttributeString(inXmlReader.Name, inXmlReader.Value);
+                                        }
+
+                                        inXmlReader.MoveToElement();
+                                    }
+                                    // an empty element has no end tag node
+                                    if (inXmlReader.IsEmptyElement)
+                                        w.WriteEndElement();
+                                    else
+                                        openElements.Add(inXmlReader.Name);
+                                    break;
+
+                                case XmlNodeType.Text:
+                                    w.WriteString(inXmlReader.Value);
+                                    break;
+
+                                case XmlNodeType.CDATA:
+                                    w.WriteCData(inXmlReader.Value);
+                                    break;
+
+                                case XmlNodeType.ProcessingInstruction:
+                                    w.WriteProcessingInstruction(inXmlReader.Name, inXmlReader.Value);
+                                    break;
+
+                                case XmlNodeType.Comment:
+                                    w.WriteComment(inXmlReader.Value);
+                                    break;
+
+                                case XmlNodeType.DocumentType:
+                                    w.WriteString("<!DOCTYPE " + inXmlReader.Name + " [" + inXmlReader.Value + "]");
+                                    break;
+
+                                case XmlNodeType.EntityReference:
+                                    w.WriteEntityRef(inXmlReader.Name);
+                                    break;
+
+                                case XmlNodeType.EndElement:
+                                    w?.WriteEndElement();
+                                    openElements.RemoveAt(openElements.Count - 1);
+                                    break;
+
+                            }
 
                         }
 
+                        //close the output file
+                        if (elCount == idx)
+                        {
+
+                            w.Flush();
+                            w.Close();
+                            w = null;
+                            elCount = 0;
+                        }
+
+                        inXmlReader.MoveToElement();
                     }
 
-                    //close the output file
-                    if (elCount == idx)
-                    {
+                    w?.Flush();
+                    w?.Close();
+                    inXmlReader.Close();
 
-                        w.Flush();
-                        w.Close();
-                        w = null;
-                        elCount = 0;
-                    }
-
-                    inXmlReader.MoveToElement();
+                    _out = String.Format("Succ_{0} files created !", fileIdx);
                 }
-
-                w?.Flush();
-                w?.Close();
-                inXmlReader.Close();
-
-                _out = String.Format("Succ_{0} files created !", fileIdx);
+                catch (Exception x)
+                {
+                    // the files are released, and the message is shown as the split's error
+                    w?.Close();
+                    inXmlReader.Close();
+                    _out = x.Message;
+                }
             }
 
 
@@ -440,6 +450,7 @@ namespace Wpf.Utility
             string outTextPath = outPath.Substring(0, outPath.Length - 4);
             using (XmlReader reader = XmlReader.Create(inputPath))
             {
+                XmlWriter w = null;
                 try
                 {
 
@@ -447,7 +458,7 @@ namespace Wpf.Utility
                     // write elements preceding target element
                     reader.MoveToContent();
 
-                    XmlWriter w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
+                    w = XmlWriter.Create(String.Format("{0}{1}.xml", outTextPath, fileIdx), xws);
 
                     List<XmlAttribute> att_tmp = new List<XmlAttribute>();
                     string currentElementName = String.Empty;
@@ -604,7 +615,7 @@ namespace Wpf.Utility
                 }
                 catch (Exception x)
                 {
-
+                    w?.Close();
                     _out = x.Message;
                 }
             }
