@@ -70,16 +70,16 @@ namespace Wpf
                 {
                     
                     // Desktop form: each argument looks like "/i=C:\a.xml". An argument without
-                    // exactly one '=' is dropped, so a value that itself contains '=' is lost.
+                    // exactly one '=', or with a key part shorter than two characters, is dropped,
+                    // so a value that itself contains '=' is lost.
                     foreach (string item in e.Args)
                     {
                         var tmpArr = item.Split('=');
-                        if (tmpArr.Length == 2)
+                        if (tmpArr.Length == 2 && tmpArr[0].Length > 1)
                         {
                             // Only the character after the first one becomes the key, so
-                            // "/input=x" gives "i". A repeated key makes Dictionary.Add throw. A
-                            // key part shorter than two characters makes Substring throw.
-                            Arguments.Add(tmpArr[0].Substring(1, 1), tmpArr[1]); // Get only key, not "/"
+                            // "/input=x" gives "i". A repeated key takes the last value.
+                            Arguments[tmpArr[0].Substring(1, 1)] = tmpArr[1]; // Get only key, not "/"
                         }
                     }
 
@@ -287,10 +287,11 @@ namespace Wpf
                     MessageBox.Show(e.Message);
                     isValid = true;
                 }
+                _reader.Close();
             }       // end isValid
 
             // With an empty n and no element at that depth, the message shows an empty name.
-            if (!isLoop)   // Not found node on xml feed
+            if (!isLoop && !isValid)   // Not found node on xml feed
             {
                 MessageBox.Show(string.Format("Can not found node name = {0} at depth = {1}", ElmName, ElmDepth));
 
