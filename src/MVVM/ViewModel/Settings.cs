@@ -196,9 +196,7 @@ namespace Wpf.MVVM.ViewModel
             }
             catch (Exception ex)
             {
-                // The error dialog reuses the success title resource with the exception message as
-                // its body.
-                await MetroWindow.ShowMessageAsync(Application.Current.FindResource("successfully").ToString(), ex.Message);
+                await MetroWindow.ShowMessageAsync("Error", ex.Message);
 
             }
 
