@@ -4,46 +4,37 @@ using System.Windows.Input;
 namespace Wpf.Core
 {
     /// <summary>
-    /// The parameter is cast to T, so a parameter of another type throws InvalidCastException, and
-    /// null with a value-type T throws as well.
+    /// The execute delegate is not checked, so a null one fails only when Execute is called.
     /// </summary>
-    class RelayCommand<T> : ICommand
+    class RelayCommand : ICommand
     {
-        private readonly System.Predicate<T> _predicate;
-        private readonly System.Action<T> _action;
+        Action<object> _execute;
+        Func<object, bool> _canexecute;
 
         /// <summary>
-        /// Chains with a null predicate, so the command can always execute.
+        /// Initializes a new instance of the RelayCommand class.
         /// </summary>
-        public RelayCommand(System.Action<T> action)
-            : this(null, action)
+        /// <param name="execute"></param>
+        /// <param name="canExecute"></param>
+        public RelayCommand(Action<object> execute, Func<object, bool> canExecute = null)
         {
-            this._action = action;
+            _execute = execute;
+            _canexecute = canExecute;
         }
 
-        public RelayCommand(System.Predicate<T> predicate, System.Action<T> action)
-        {
-            if (action == null)
-                throw new System.ArgumentNullException("action");
- 
-            _predicate = predicate;
-            _action = action;
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return _predicate == null ? true : _predicate((T)parameter);
-        }
-
-        public void Execute(object parameter)
-        {
-            _action((T)parameter);
-        }
-        
         /// <summary>
-        /// Never raised by this class. WPF's RequerySuggested decides when CanExecute is asked
-        /// again, and it holds its handlers only weakly.
+        /// A null canExecute means the command is always enabled.
         /// </summary>
+        public bool CanExecute(object param)
+        {
+            return _canexecute == null ? true : _canexecute(param);
+        }
+
+        public void Execute(object param)
+        {
+            _execute(param);
+        }
+
         public event EventHandler CanExecuteChanged
         {
             add { CommandManager.RequerySuggested += value; }
