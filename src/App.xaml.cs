@@ -74,12 +74,12 @@ namespace Wpf
                     // so a value that itself contains '=' is lost.
                     foreach (string item in e.Args)
                     {
-                        var tmpArr = item.Split('=');
-                        if (tmpArr.Length == 2 && tmpArr[0].Length > 1)
+                        var keyAndValue = item.Split('=');
+                        if (keyAndValue.Length == 2 && keyAndValue[0].Length > 1)
                         {
                             // Only the character after the first one becomes the key, so
                             // "/input=x" gives "i". A repeated key takes the last value.
-                            Arguments[tmpArr[0].Substring(1, 1)] = tmpArr[1]; // Get only key, not "/"
+                            Arguments[keyAndValue[0].Substring(1, 1)] = keyAndValue[1]; // Get only key, not "/"
                         }
                     }
 
@@ -97,31 +97,31 @@ namespace Wpf
                             // The first character is dropped, then the rest is split on '>', e.g.
                             // "?in.xml>out>1>100>2>item>UTF-8" gives the 7 fields i, o, m, a, d,
                             // n, e.
-                            string[] elm = e.Args[0].Trim().Substring(1).Split('>');
-                            if (elm.Length == 7 || elm.Length == 8)
+                            string[] fields = e.Args[0].Trim().Substring(1).Split('>');
+                            if (fields.Length == 7 || fields.Length == 8)
                             {
                                 // 7 fields are the element-count form (a). 8 fields are the
                                 // file-count form, with f in place of a and an extra b before e.
-                                if (elm.Length == 7)
+                                if (fields.Length == 7)
                                 {
-                                    Arguments.Add("i", elm[0]);
-                                    Arguments.Add("o", elm[1]);
-                                    Arguments.Add("m", elm[2]);
-                                    Arguments.Add("a", elm[3]);
-                                    Arguments.Add("d", elm[4]);
-                                    Arguments.Add("n", elm[5]);
-                                    Arguments.Add("e", elm[6]);
+                                    Arguments.Add("i", fields[0]);
+                                    Arguments.Add("o", fields[1]);
+                                    Arguments.Add("m", fields[2]);
+                                    Arguments.Add("a", fields[3]);
+                                    Arguments.Add("d", fields[4]);
+                                    Arguments.Add("n", fields[5]);
+                                    Arguments.Add("e", fields[6]);
                                 }
                                 else
                                 {
-                                    Arguments.Add("i", elm[0]);
-                                    Arguments.Add("o", elm[1]);
-                                    Arguments.Add("m", elm[2]);
-                                    Arguments.Add("f", elm[3]);
-                                    Arguments.Add("d", elm[4]);
-                                    Arguments.Add("n", elm[5]);
-                                    Arguments.Add("b", elm[6]);
-                                    Arguments.Add("e", elm[7]);
+                                    Arguments.Add("i", fields[0]);
+                                    Arguments.Add("o", fields[1]);
+                                    Arguments.Add("m", fields[2]);
+                                    Arguments.Add("f", fields[3]);
+                                    Arguments.Add("d", fields[4]);
+                                    Arguments.Add("n", fields[5]);
+                                    Arguments.Add("b", fields[6]);
+                                    Arguments.Add("e", fields[7]);
                                 }
                                 ExecSplitter(Arguments, EncodingList);
                             }
@@ -169,7 +169,7 @@ namespace Wpf
 
         /// <summary>
         /// Validates the arguments, checks that the split element exists, then runs the split on a
-        /// pool thread. isValid is set to true when any check fails, and that stops the run.
+        /// pool thread. hasError is set to true when any check fails, and that stops the run.
         /// </summary>
         private async void ExecSplitter(Dictionary<string, string> arguments, List<SplitEncoding> EncodingList)
         {
@@ -178,53 +178,53 @@ namespace Wpf
             if (arguments.Count <= 0)
                 return;
 
-            bool isValid = false;
+            bool hasError = false;
             // a, f and b are not required here: a or f is checked below depending on m, and b is
             // never checked.
             if (!(arguments.ContainsKey("i") && arguments.ContainsKey("o") && arguments.ContainsKey("m")
                     && arguments.ContainsKey("d") && arguments.ContainsKey("n") && arguments.ContainsKey("e")))
             {
                 MessageBox.Show("Input parameters are invalid.");
-                isValid = true;
+                hasError = true;
 
             }
             else if (string.IsNullOrEmpty(arguments["i"]))
             {
                 MessageBox.Show("Please enter input path.");
-                isValid = true;
+                hasError = true;
             }
             else if (!File.Exists(arguments["i"]))
             {
                 MessageBox.Show("File input is not exists.");
-                isValid = true;
+                hasError = true;
             }
             else if (string.IsNullOrEmpty(arguments["o"]))
             {
                 MessageBox.Show("Please enter path to save files splited.");
-                isValid = true;
+                hasError = true;
             }
             else if (string.IsNullOrEmpty(arguments["m"]) || (arguments["m"] != "0" && arguments["m"] != "1"))
             {
                 MessageBox.Show("Please enter method to split:\n1: split base on element number.\n0: Split base on files number.");
-                isValid = true;
+                hasError = true;
             }
-            else if ((arguments["m"].ToString() == "1") && (!(arguments.ContainsKey("a") && !string.IsNullOrEmpty(arguments["a"]) && Regex.IsMatch(arguments["a"], @"^[0-9]+$")
+            else if ((arguments["m"] == "1") && (!(arguments.ContainsKey("a") && !string.IsNullOrEmpty(arguments["a"]) && Regex.IsMatch(arguments["a"], @"^[0-9]+$")
                     && Convert.ToInt32(arguments["a"]) > 1)))
             {
                 MessageBox.Show("Please enter the number element to split. Must be a numeric and greater than 1");
-                isValid = true;
+                hasError = true;
             }
-            else if ((arguments["m"].ToString() == "0") && (!(arguments.ContainsKey("f") && !string.IsNullOrEmpty(arguments["f"]) && Regex.IsMatch(arguments["f"], @"^[0-9]+$")
+            else if ((arguments["m"] == "0") && (!(arguments.ContainsKey("f") && !string.IsNullOrEmpty(arguments["f"]) && Regex.IsMatch(arguments["f"], @"^[0-9]+$")
                     && Convert.ToInt32(arguments["f"]) > 1)))
             {
                 MessageBox.Show("Please enter the number files to split; The number files is greater then 1.");
-                isValid = true;
+                hasError = true;
             }
             else if (!(!string.IsNullOrEmpty(arguments["d"]) && Regex.IsMatch(arguments["d"], @"^[0-9]+$")
                     && Convert.ToInt32(arguments["d"]) > 0))
             {
                 MessageBox.Show("Please enter depth element to split; Depth number is greater then 0.");
-                isValid = true;
+                hasError = true;
             }
             else
             {
@@ -243,18 +243,18 @@ namespace Wpf
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message);
-                    isValid = true;
+                    hasError = true;
                 }
             }
 
-            if (isValid)
+            if (hasError)
                 return;
 
             // An empty n means the name of the first element found at depth d is used.
             string ElmName = arguments["n"];
-            int ElmDepth = Convert.ToInt32(arguments["d"].ToString());
-            bool isLoop = false;
-            if (!isValid)
+            int ElmDepth = Convert.ToInt32(arguments["d"]);
+            bool elementFound = false;
+            if (!hasError)
             {
                 XmlReader _reader = XmlReader.Create(arguments["i"]);
              
@@ -263,20 +263,19 @@ namespace Wpf
                     // MoveToContent positions on the root, and the loop's first Read moves past
                     // it, which matches the rule that depth is at least 1.
                     _reader.MoveToContent();
-                    // isLoop means a matching element was found, and the loop ends at the first
-                    // match.
-                    while (_reader.Read() && !isLoop)
+                    // The loop ends at the first matching element.
+                    while (_reader.Read() && !elementFound)
                     {
                         if (string.IsNullOrEmpty(ElmName) &&
                                 _reader.NodeType == XmlNodeType.Element && _reader.Depth == ElmDepth)
                         {
                             ElmName = _reader.Name;
-                            isLoop = true;
+                            elementFound = true;
                         }
                         else if (!string.IsNullOrEmpty(ElmName) &&
                                 _reader.NodeType == XmlNodeType.Element && _reader.Depth == ElmDepth && _reader.Name == ElmName)
                         {
-                            isLoop = true;
+                            elementFound = true;
                         }
 
                         _reader.MoveToElement();
@@ -285,22 +284,22 @@ namespace Wpf
                 catch (Exception e)
                 {
                     MessageBox.Show(e.Message);
-                    isValid = true;
+                    hasError = true;
                 }
                 _reader.Close();
-            }       // end isValid
+            }       // end hasError
 
             // With an empty n and no element at that depth, the message shows an empty name.
-            if (!isLoop && !isValid)   // Not found node on xml feed
+            if (!elementFound && !hasError)   // Not found node on xml feed
             {
                 MessageBox.Show(string.Format("Can not found node name = {0} at depth = {1}", ElmName, ElmDepth));
 
-            } else if(!isValid) {
+            } else if(!hasError) {
 
                 // the split reads the name from n, also when it was found here
                 arguments["n"] = ElmName;
                 // Split base on element or files
-                var slowTask = Task<string>.Factory.StartNew(() => arguments["m"].ToString() == "1" ? CommonFuncs.SplitBaseOnElement(arguments["i"].ToString(), arguments["o"].ToString(), arguments, EncodingList)
+                var slowTask = Task<string>.Factory.StartNew(() => arguments["m"] == "1" ? CommonFuncs.SplitBaseOnElement(arguments["i"], arguments["o"], arguments, EncodingList)
                             : CommonFuncs.SplitBaseOnFiles(arguments["i"], arguments["o"], arguments, EncodingList));
 
                 // Awaiting the task doesn't block the task's thread, so the UI's thread can continue to run while the task is still doing it's work.
@@ -308,7 +307,7 @@ namespace Wpf
                 // This line won't execute until slowTask has finished.
                 // It will also have the result of the task in res.
                 // if success return path to save
-                string res = slowTask.Result.ToString();
+                string res = slowTask.Result;
                 // The split returns "Succ_" plus the text to show on success, e.g. "Succ_C:\out"
                 // shows "C:\out". Any other string is shown as an error.
                 if (!res.StartsWith("Succ_"))
