@@ -192,7 +192,7 @@ namespace Wpf.Utility
         public static string SplitBaseOnFiles(string inputPath, string outPath, Dictionary<string, string> arguments, List<App.SplitEncoding> EncodingList)
         {
 
-            int elementDeph = Convert.ToInt32(arguments["d"]);
+            int elementDepth = Convert.ToInt32(arguments["d"]);
             string ElementName = arguments["n"];
             int CountFilesOut = Convert.ToInt32(arguments["f"]);
 
@@ -222,7 +222,7 @@ namespace Wpf.Utility
                     {
                         if (reader.NodeType == XmlNodeType.Element)
                         {
-                            if (reader.Depth == elementDeph)
+                            if (reader.Depth == elementDepth)
                             {
                                 if (reader.Name == ElementName)
                                 {
@@ -234,16 +234,16 @@ namespace Wpf.Utility
                         reader.MoveToElement();
                     }
                 }
-                catch (Exception i)
+                catch (Exception ex)
                 {
-                    Console.WriteLine("\n" + i.Message);
+                    Console.WriteLine("\n" + ex.Message);
                 }
             }
 
             if (containsElement)
             {
-                decimal idx = (decimal)count / CountFilesOut;
-                idx = Math.Ceiling(idx);
+                decimal elementsPerFile = (decimal)count / CountFilesOut;
+                elementsPerFile = Math.Ceiling(elementsPerFile);
 
                 int fileIdx = 1;
                 int elCount = 0;
@@ -308,7 +308,7 @@ namespace Wpf.Utility
 
                         //we have selected an element at choosen depth
                         if (inXmlReader.NodeType == XmlNodeType.Element
-                            && inXmlReader.Depth == elementDeph && inXmlReader.Name == ElementName)
+                            && inXmlReader.Depth == elementDepth && inXmlReader.Name == ElementName)
                         {
 
                             if (inXmlReader.HasAttributes)
@@ -396,7 +396,7 @@ namespace Wpf.Utility
                         }
 
                         //close the output file
-                        if (elCount == idx)
+                        if (elCount == elementsPerFile)
                         {
 
                             w.Flush();
@@ -414,12 +414,12 @@ namespace Wpf.Utility
 
                     _out = String.Format("Succ_{0} files created !", fileIdx);
                 }
-                catch (Exception x)
+                catch (Exception ex)
                 {
                     // the files are released, and the message is shown as the split's error
                     w?.Close();
                     inXmlReader.Close();
-                    _out = x.Message;
+                    _out = ex.Message;
                 }
             }
 
@@ -429,9 +429,9 @@ namespace Wpf.Utility
 
         public static string SplitBaseOnElement(string inputPath, string outPath, Dictionary<string, string> arguments, List<App.SplitEncoding> EncodingList)
         {
-            int elementDeph = Convert.ToInt32(arguments["d"].ToString());
+            int elementDepth = Convert.ToInt32(arguments["d"]);
             string ElementName = arguments["n"];
-            int CountElementForFile = Convert.ToInt32(arguments["a"].ToString());
+            int CountElementForFile = Convert.ToInt32(arguments["a"]);
 
 
             // create writer object
@@ -509,9 +509,9 @@ namespace Wpf.Utility
                             }
                         }
 
-                        //we "the while condition"  have selected an element at choosen depth
+                        //we have selected an element at choosen depth
                         if (reader.NodeType == XmlNodeType.Element
-                            && reader.Depth == elementDeph && reader.Name == ElementName)
+                            && reader.Depth == elementDepth && reader.Name == ElementName)
                         {
 
                             if (reader.HasAttributes)
@@ -613,10 +613,10 @@ namespace Wpf.Utility
                     w?.Close();
                     _out = String.Format("Succ_{0} files created !", fileIdx);
                 }
-                catch (Exception x)
+                catch (Exception ex)
                 {
                     w?.Close();
-                    _out = x.Message;
+                    _out = ex.Message;
                 }
             }
 
