@@ -64,8 +64,7 @@ namespace Wpf.Core
             {
                 if (PropertyChanging != null)
                 {
-                    var temp = new PropertyChangingEventArgs(propertyName);
-                    PropertyChanging(this, temp);
+                    PropertyChanging(this, new PropertyChangingEventArgs(propertyName));
                 }
             }
         }

@@ -177,8 +177,7 @@ namespace Wpf.MVVM.ViewModel
         {
             // Process.Start opens the argument with its default handler; it runs on a separate
             // thread so the UI thread does not wait for the launch.
-            ThreadStart ts = () => Process.Start(str);
-            new Thread(ts).Start();
+            new Thread(() => Process.Start(str)).Start();
         }
 
         /// <summary>

@@ -94,7 +94,7 @@ namespace Wpf.MVVM.ViewModel
             Color.FromRgb(100, 118, 135), //steel
             Color.FromRgb(118, 96, 138), //mauve
             Color.FromRgb(135, 121, 78), // taupe
-            Color.FromRgb(Convert.ToByte("155"), Convert.ToByte("119"), Convert.ToByte("94")) // sienna
+            Color.FromRgb(155, 119, 94) // sienna
         };
             public Color[] AccentColors { get => _AccentColors; }
 
